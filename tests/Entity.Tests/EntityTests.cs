@@ -37,6 +37,11 @@ namespace Entity.Tests {
             Assert.True(secret.Contains("b"));
             Assert.False(secret.Contains("B"));
             Assert.Equal(string.Empty, (string)new SecretString(null));
+            SecretString unset = null;
+            Assert.True(unset == null);
+            Assert.True(secret != unset);
+            Assert.Null((string)unset);
+            Assert.Equal("Ab", (string)(unset + secret));
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace RALVAVEX.Domain
         /// </summary>
         /// <param name="SecretString"></param>
         public static implicit      operator string(SecretString SecretString) {
-            return SecretString._value;
+            return SecretString?._value;
         }
         /// <summary>
         /// 隐式类型转换
@@ -29,11 +29,11 @@ namespace RALVAVEX.Domain
         }
 
         public static SecretString operator +(SecretString left, SecretString right) {
-            return new SecretString(left._value + right._value);
+            return new SecretString(left?._value + right?._value);
         }
 
         public static bool operator ==(SecretString left, SecretString right) {
-            return string.Equals(left._value, right._value, StringComparison.Ordinal);
+            return string.Equals(left?._value, right?._value, StringComparison.Ordinal);
         }
 
         public static bool operator !=(SecretString left, SecretString right) {
