@@ -3,7 +3,7 @@ using System;
 namespace RALVAVEX.Domain
 {
     /// <summary>
-    /// 特技字符串类型
+    /// 脱敏字符串类型
     /// </summary>
     public class SecretString {
         private readonly string _value;
@@ -16,9 +16,9 @@ namespace RALVAVEX.Domain
         /// <summary>
         /// 隐式类型转换
         /// </summary>
-        /// <param name="SecretString"></param>
-        public static implicit      operator string(SecretString SecretString) {
-            return SecretString?._value;
+        /// <param name="secretString"></param>
+        public static implicit operator string(SecretString secretString) {
+            return secretString?._value;
         }
         /// <summary>
         /// 隐式类型转换
